@@ -1,0 +1,3 @@
+namespace Zalvotia.Ics.SteamCuring.Localization;
+
+public class SteamCuringResource;
