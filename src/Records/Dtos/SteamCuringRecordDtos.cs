@@ -48,12 +48,9 @@ public class SteamCuringBeamRecordDto : EntityDto<Guid>
 
 public class SteamCuringBeamRecordGetListInput : PagedAndSortedResultRequestDto;
 
-public class CreateSteamCuringBeamRecordDto
+public class CreateSteamCuringBeamRecordDto : UpdateSteamCuringBeamRecordDto
 {
     public Guid BeamId { get; set; }
-    public Guid ClientId { get; set; }
-    public DateTime StartTime { get; set; }
-    public DateTime? EndTime { get; set; }
 }
 
 public class UpdateSteamCuringBeamRecordDto
