@@ -8,8 +8,8 @@ using Zalvotia.Ics.SteamCuring.Records.Dtos;
 
 Thread.CurrentPrincipal = new ClaimsPrincipal(new ClaimsIdentity(new[] { "Client", "Client.Create", "BeamManagement" }
     .Select(p => new Claim("Permission", "SteamCuring.SteamCuring" + p))));
-using var application = await AbpApplicationFactory.CreateAsync<SteamCuringApplicationModule>();
-await application.InitializeAsync();
+using var application = AbpApplicationFactory.Create<SteamCuringApplicationModule>();
+application.Initialize();
 var clients = application.ServiceProvider.GetRequiredService<SteamCuringClientAppService>();
 
 var bound = await clients.CreateAsync(new CreateUpdateSteamCuringClientDto { Code = "C01", Name = "Chamber 1" });

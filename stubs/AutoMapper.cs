@@ -14,7 +14,7 @@ public class AbpAutoMapperOptions
     internal List<Assembly> Assemblies { get; } = [];
     internal bool Validate { get; private set; }
 
-    public void AddMaps<TModule>(bool validate = false)
+    public void AddMaps<TModule>(bool validate)
     {
         Assemblies.Add(typeof(TModule).Assembly);
         Validate |= validate;

@@ -7,7 +7,7 @@ namespace Volo.Abp.Caching;
 public interface IDistributedCache<TCacheItem, TCacheKey>
 {
     Task<TCacheItem> GetAsync(TCacheKey key);
-    Task SetAsync(TCacheKey key, TCacheItem value, DistributedCacheEntryOptions options = null);
+    Task SetAsync(TCacheKey key, TCacheItem value, DistributedCacheEntryOptions options);
     Task<TCacheItem> GetOrAddAsync(TCacheKey key, Func<Task<TCacheItem>> factory);
     Task RemoveAsync(TCacheKey key);
 }
@@ -24,14 +24,14 @@ public class DistributedCache<TCacheItem, TCacheKey>(IDistributedCache cache) : 
         return bytes == null ? default : JsonSerializer.Deserialize<TCacheItem>(bytes);
     }
 
-    public Task SetAsync(TCacheKey key, TCacheItem value, DistributedCacheEntryOptions options = null)
-        => cache.SetAsync(Key(key), JsonSerializer.SerializeToUtf8Bytes(value), options ?? new());
+    public Task SetAsync(TCacheKey key, TCacheItem value, DistributedCacheEntryOptions options)
+        => cache.SetAsync(Key(key), JsonSerializer.SerializeToUtf8Bytes(value), options);
 
     public async Task<TCacheItem> GetOrAddAsync(TCacheKey key, Func<Task<TCacheItem>> factory)
     {
         var item = await GetAsync(key);
         if (item == null)
-            await SetAsync(key, item = await factory());
+            await SetAsync(key, item = await factory(), new());
         return item;
     }
 

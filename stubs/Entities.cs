@@ -6,7 +6,7 @@ namespace Volo.Abp.Domain.Entities
         public TKey Id { get; set; }
     }
 
-    public class EntityNotFoundException(Type entityType, object id) : AbpException($"{entityType.Name} {id} is not found.");
+    public class EntityNotFoundException(object id) : AbpException($"{id} is not found.");
 }
 
 namespace Volo.Abp.Domain.Entities.Events

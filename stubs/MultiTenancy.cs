@@ -7,12 +7,12 @@ namespace Volo.Abp.MultiTenancy
 
     public interface ICurrentTenant
     {
-        IDisposable Change(Guid? id, string name = null);
+        IDisposable Change(Guid? id);
     }
 
     public class CurrentTenant : ICurrentTenant, ISingletonDependency
     {
-        public IDisposable Change(Guid? id, string name = null) => NullDisposable.Instance;
+        public IDisposable Change(Guid? id) => NullDisposable.Instance;
     }
 }
 

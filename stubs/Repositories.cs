@@ -29,7 +29,7 @@ public class MemoryDbRepository<TEntity>(IServiceProvider serviceProvider) : IRe
     public Task<List<TEntity>> GetListAsync(bool includeDetails = false) => Task.FromResult(_rows.ToList());
     public Task<List<TEntity>> GetListAsync(Expression<Func<TEntity, bool>> predicate) => Task.FromResult(_rows.AsQueryable().Where(predicate).ToList());
     public Task<TEntity> FirstOrDefaultAsync(Expression<Func<TEntity, bool>> predicate) => Task.FromResult(_rows.AsQueryable().FirstOrDefault(predicate));
-    public async Task<TEntity> GetAsync(Guid id) => await FirstOrDefaultAsync(x => x.Id == id) ?? throw new EntityNotFoundException(typeof(TEntity), id);
+    public async Task<TEntity> GetAsync(Guid id) => await FirstOrDefaultAsync(x => x.Id == id) ?? throw new EntityNotFoundException(id);
 
     public Task<TEntity> InsertAsync(TEntity entity)
     {
