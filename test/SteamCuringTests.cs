@@ -31,6 +31,8 @@ public class SteamCuringTests : IDisposable
     private static void SignIn(params string[] permissions) => Thread.CurrentPrincipal =
         new ClaimsPrincipal(new ClaimsIdentity(permissions.Select(p => new Claim("Permission", "SteamCuring.SteamCuring" + p))));
 
+    private static Task RefusedAsync(Func<Task> call) => Assert.ThrowsAsync<AbpAuthorizationException>(call);
+
     private async Task<Guid> CreateAsync(string code) =>
         (await Clients.CreateAsync(new CreateUpdateSteamCuringClientDto { Code = code, Name = "Chamber" })).Id;
 
@@ -76,7 +78,7 @@ public class SteamCuringTests : IDisposable
         var id = await CreateAsync("C01");
         SignIn("BeamManagement");
         Assert.Equal("B7", (await Clients.BindComponentAsync(id, new BindComponentSteamCuringClientDto { ComponentName = "B7" })).ComponentName);
-        await Assert.ThrowsAsync<AbpAuthorizationException>(() => Clients.UpdateAsync(id, new CreateUpdateSteamCuringClientDto()));
+        await RefusedAsync(() => Clients.UpdateAsync(id, new CreateUpdateSteamCuringClientDto()));
     }
 
     [Fact]
@@ -92,6 +94,8 @@ public class SteamCuringTests : IDisposable
     public async Task Records_of_a_component_leave_out_status_zero()
     {
         Assert.Equal(2, (await Records.GetListByComponentIdAsync(await SeedRecordsAsync())).Items.Count);
+        SignIn();
+        await RefusedAsync(() => Records.GetListByComponentIdAsync(Guid.Empty));
     }
 
     [Fact]
@@ -100,6 +104,9 @@ public class SteamCuringTests : IDisposable
         var unread = await SeedClientsAsync();
         Assert.Equal([2, 0], (await Records.GetCacheListAsync()).Items.Select(r => r.Status));
         Assert.Equal(unread, (await Records.GetCacheAsync(unread)).ClientId);
+        SignIn();
+        await RefusedAsync(Records.GetCacheListAsync);
+        await RefusedAsync(() => Records.GetCacheAsync(unread));
     }
 
     [Fact]
@@ -108,6 +115,8 @@ public class SteamCuringTests : IDisposable
         var beams = Get<SteamCuringBeamRecordAppService>();
         var beam = Guid.NewGuid();
         await beams.CreateAsync(new CreateSteamCuringBeamRecordDto { BeamId = beam, EndTime = Day });
+        await RefusedAsync(() => beams.GetByBeamIdAsync(beam));
+        SignIn("BeamRecord");
         Assert.Equal(Day, (await beams.GetByBeamIdAsync(beam)).EndTime);
     }
 

@@ -36,6 +36,7 @@ public class SteamCuringBeamRecordAppService : CrudAppService<
         return await _repository.WithDetailsAsync();
     }
     public virtual async Task<SteamCuringBeamRecordDto> GetByBeamIdAsync(Guid beamId) {
+        await CheckPolicyAsync(GetPolicyName);
         var entity = await _repository.FirstOrDefaultAsync(_ => _.BeamId == beamId);
         return await MapToGetOutputDtoAsync(entity);
     }

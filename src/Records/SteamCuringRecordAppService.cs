@@ -49,6 +49,7 @@ public class SteamCuringRecordAppService :
 
     public virtual async Task<ListResultDto<SteamCuringRecordDto>> GetCacheListAsync()
     {
+        await CheckGetListPolicyAsync();
         var list = await _clientRepository.GetListAsync(false);
         var dtos = new List<SteamCuringRecordDto>();
         foreach (var client in list)
@@ -64,6 +65,7 @@ public class SteamCuringRecordAppService :
     }
     public virtual async Task<SteamCuringRecordDto> GetCacheAsync(Guid clientId)
     {
+        await CheckPolicyAsync(GetPolicyName);
         var dto = await _cacheManager.GetRecordAsync(clientId);
         if (dto == null)
         {
@@ -74,6 +76,7 @@ public class SteamCuringRecordAppService :
 
     public virtual async Task<ListResultDto<SteamCuringRecordMinDto>> GetListByComponentIdAsync(Guid componentId)
     {
+        await CheckGetListPolicyAsync();
         var entitys = await _repository.GetListAsync(_ => _.ComponentId == componentId && (int)_.Status != 0);
         return new ListResultDto<SteamCuringRecordMinDto>(ObjectMapper.Map<List<SteamCuringRecord>, List<SteamCuringRecordMinDto>>(entitys));
     }
