@@ -77,7 +77,7 @@ public class SteamCuringRecordAppService :
     public virtual async Task<ListResultDto<SteamCuringRecordMinDto>> GetListByComponentIdAsync(Guid componentId)
     {
         await CheckGetListPolicyAsync();
-        var entitys = await _repository.GetListAsync(_ => _.ComponentId == componentId && _.Status != 0);
-        return new ListResultDto<SteamCuringRecordMinDto>(ObjectMapper.Map<List<SteamCuringRecord>, List<SteamCuringRecordMinDto>>(entitys));
+        var entities = await _repository.GetListAsync(_ => _.ComponentId == componentId && _.Status != 0);
+        return new ListResultDto<SteamCuringRecordMinDto>(ObjectMapper.Map<List<SteamCuringRecord>, List<SteamCuringRecordMinDto>>(entities));
     }
 }
